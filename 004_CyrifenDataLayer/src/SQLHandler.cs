@@ -1,0 +1,158 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using System.Data.SqlTypes;
+using Cyrifen.BusinessLogicLayer;
+using System.Collections;
+
+namespace Cyrifen.DataLayer
+{
+    public class SqlHandler
+    {
+        String con = "Data Source=.\\SQLExpress; Integrated Security=true; Database=realasn_new;";
+        SqlConnection DBConnection = new SqlConnection("Data Source=.\\SQLExpress; Integrated Security=true; Database=realasn_new;");
+        SqlCommand DBCommand = new SqlCommand();
+        SqlDataAdapter DBAdapter = new SqlDataAdapter();
+        
+
+        DataSet DBDataset = new DataSet();
+
+        utilities util = new utilities();
+
+        SqlDataReader DBReader;
+        int ResultBit;
+        object ObjectToReturn;
+
+        
+
+
+        public void Create()
+        {
+            // The connection string is reassigned only while closed, since it cannot be changed on
+            // an open connection.
+            if (DBConnection.State == ConnectionState.Closed) 
+            {
+                DBConnection.ConnectionString = util.ConnectionString;
+                DBConnection.Open();
+            }
+        }
+
+        public int ExecuteNonQuery(String query, String TypeOfCommand)
+        {
+            Create();
+            
+            DBCommand.Connection = DBConnection;
+
+            if (TypeOfCommand == "query")
+                DBCommand.CommandType = CommandType.Text;
+            else
+                DBCommand.CommandType = CommandType.StoredProcedure;
+
+            DBCommand.CommandText = query;
+
+            ResultBit=DBCommand.ExecuteNonQuery();
+
+            CloseConnection();
+
+            return ResultBit;
+        }
+
+        public SqlDataReader ExecuteReader(String query, String TypeOfCommand)
+        {
+            Create();
+            
+            DBCommand.Connection = DBConnection;
+
+            if (TypeOfCommand == "query")
+                DBCommand.CommandType = CommandType.Text;
+            else
+                DBCommand.CommandType = CommandType.StoredProcedure;
+
+            DBCommand.CommandText = query;
+            try
+            {
+                // Any earlier reader on this connection is disposed first, because the connection
+                // cannot run a new command while one is open. It throws when no reader exists yet,
+                // which the empty catch absorbs.
+                CloseReader();
+            }
+            catch
+            {
+                //do nothing
+            }
+            // The connection stays open after this returns; the caller must call CloseReader and
+            // CloseConnection when done.
+            DBReader=DBCommand.ExecuteReader();
+
+            return DBReader;
+        }
+
+        public SqlDataReader ExecuteReaderWithParameters(String query, String TypeOfCommand, Hashtable HashtableForParameters)
+        {
+            Create();
+
+            DBCommand.Connection = DBConnection;
+
+            if (TypeOfCommand == "query")
+                DBCommand.CommandType = CommandType.Text;
+            else
+                DBCommand.CommandType = CommandType.StoredProcedure;
+
+            DBCommand.CommandText = query;
+            // Parameters persist on the shared command between calls, so they are cleared here
+            // before this call's set is added.
+            DBCommand.Parameters.Clear();
+
+            foreach(DictionaryEntry de in HashtableForParameters)
+            {
+                // Each key gets an "@" prefix, so callers pass bare names; a key of "id" binds to
+                // @id.
+                DBCommand.Parameters.Add("@"+de.Key, de.Value);
+            }
+
+            DBReader=DBCommand.ExecuteReader();
+
+            return DBReader;
+        }
+
+        public object ExecuteScalar(String QueryToExecute)
+        {
+            Create();
+
+            DBCommand.Connection = DBConnection;
+
+            // CommandType is left as set by the previous call, so a stored-procedure setting
+            // carries over here.
+            DBCommand.CommandText = QueryToExecute;
+            ObjectToReturn=DBCommand.ExecuteScalar();
+
+            CloseConnection();
+
+            return ObjectToReturn;
+        }
+
+        public DataSet Fill(String query)
+        {
+            Create();
+
+            DBAdapter = new SqlDataAdapter(query, DBConnection);
+            // Fill appends into the same DataSet kept across calls, so repeated calls accumulate
+            // tables in one returned object.
+            DBAdapter.Fill(DBDataset);
+
+            CloseConnection();
+
+            return DBDataset;
+        }
+
+        public void CloseReader()
+        {
+            DBReader.Dispose();
+        }
+
+        public void CloseConnection()
+        {
+            DBConnection.Close();
+        }
+    }
+}
