@@ -1,5 +1,5 @@
 using System.Linq;
-using BrivaLin.DataLayer;
+using Cyrifen.DataLayer;
 using System.Data.SqlClient;
 
 namespace BrivaLin.BusinessLogicLayer

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using BrivaLin.DataLayer;
+using Cyrifen.DataLayer;
 using System.Data.SqlClient;
 using System.Data;
 namespace BrivaLin.BusinessLogicLayer

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using System.Text;
-using BrivaLin.DataLayer;
+using Cyrifen.DataLayer;
 using System.Data.SqlClient;
 
 namespace BrivaLin.BusinessLogicLayer

@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using BrivaLin.DataLayer;
+using Cyrifen.DataLayer;
 using System.Data.SqlClient;
 using System.Configuration;
 using System.Web.UI;
