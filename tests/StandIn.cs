@@ -1,0 +1,43 @@
+using System;
+using System.Configuration;
+using System.Data.SqlClient;
+using System.IO;
+using SqlServerStandIn;
+using Xunit;
+
+// The business classes keep static state, so one test class runs at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Starts the SQL Server stand-in once for the whole run, with Database/schema.sql, on the port of "cn".
+public class StandIn : IDisposable
+{
+    public static readonly string ConnectionString = ConfigurationManager.ConnectionStrings["cn"].ConnectionString;
+    readonly TdsServer server;
+
+    public StandIn()
+    {
+        server = new TdsServer(int.Parse(new SqlConnectionStringBuilder(ConnectionString).DataSource.Split(',')[1]));
+        server.RunScript(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "schema.sql")));
+        server.Start();
+    }
+
+    public void Dispose()
+    {
+        server.Stop();
+    }
+
+    // Puts a test's own data in first.
+    public static void Run(string sql)
+    {
+        using (var connection = new SqlConnection(ConnectionString))
+        {
+            connection.Open();
+            new SqlCommand(sql, connection).ExecuteNonQuery();
+        }
+    }
+}
+
+[CollectionDefinition("Database")]
+public class Database : ICollectionFixture<StandIn>
+{
+}
