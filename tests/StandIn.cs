@@ -29,10 +29,16 @@ public class StandIn : IDisposable
     // Puts a test's own data in first.
     public static void Run(string sql)
     {
+        Scalar(sql);
+    }
+
+    // Reads what a job stored.
+    public static object Scalar(string sql)
+    {
         using (var connection = new SqlConnection(ConnectionString))
         {
             connection.Open();
-            new SqlCommand(sql, connection).ExecuteNonQuery();
+            return new SqlCommand(sql, connection).ExecuteScalar();
         }
     }
 }

@@ -65,7 +65,7 @@ namespace Cyrifen.BusinessLogicLayer
         {
             string command;
             int country_id;
-            SqlDataReader dr = databasehandle.ExecuteReader("select county_id from country_master where country_name='" + (countryname ?? "").Replace("'", "''") + "'", "query");
+            SqlDataReader dr = databasehandle.ExecuteReader("select country_id from country_master where country_name='" + (countryname ?? "").Replace("'", "''") + "'", "query");
             dr.Read();
             country_id = Convert.ToInt16(dr.GetString(0));
 
@@ -81,7 +81,7 @@ namespace Cyrifen.BusinessLogicLayer
             string command;
             int country_id;
 
-            SqlDataReader dr = databasehandle.ExecuteReader("select county_id from country_master where country_name='" + (countryname ?? "").Replace("'", "''") + "'", "query");
+            SqlDataReader dr = databasehandle.ExecuteReader("select country_id from country_master where country_name='" + (countryname ?? "").Replace("'", "''") + "'", "query");
             dr.Read();
             country_id = Convert.ToInt16(dr.GetString(0));
 

@@ -27,6 +27,10 @@ namespace BrivaLin.DataLayer
 
 		public void Create()
 		{
+			// A reader that an earlier call left open is disposed, because the connection cannot run
+			// a new command while one is open.
+			if (DBReader != null)
+				DBReader.Dispose();
 			// The connection string is set only while the connection is closed, because changing
 			// it on an open connection throws.
 			if (DBConnection.State==ConnectionState.Closed) 
@@ -49,6 +53,7 @@ namespace BrivaLin.DataLayer
 				DBCommand.CommandType=CommandType.StoredProcedure;
             
 			DBCommand.CommandText = query;  
+			DBCommand.Parameters.Clear();
 
 			foreach(DictionaryEntry ParameterLoop in HashtableForParameters)
 			{           
@@ -96,6 +101,7 @@ namespace BrivaLin.DataLayer
 				DBCommand.CommandType=CommandType.StoredProcedure;
 
 			DBCommand.CommandText = query;  
+			DBCommand.Parameters.Clear();
 
 			foreach(DictionaryEntry ParameterLoop in HashtableForParameters)
 			{           
@@ -112,6 +118,7 @@ namespace BrivaLin.DataLayer
 			Create();
 
 			DBCommand.Connection=DBConnection;
+			DBCommand.CommandType=CommandType.Text;
         
 			DBCommand.CommandText = QueryToExecute;
 			ObjectToReturn = DBCommand.ExecuteScalar();
@@ -125,8 +132,8 @@ namespace BrivaLin.DataLayer
 			Create();
             
 			DBAdapter=new SqlDataAdapter(query,DBConnection);
-			// Every call fills the same DataSet, so repeated calls add to the tables and rows
-			// already in it.
+			// Every call fills a new DataSet, so it returns only this query's rows.
+			DBDataset = new DataSet();
 			DBAdapter.Fill(DBDataset);
 			CloseConnection();
 

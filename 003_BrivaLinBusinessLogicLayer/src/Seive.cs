@@ -35,6 +35,7 @@ namespace BrivaLin.BusinessLogicLayer
         {
             string id;
             SqlDataReader reader = databasehandle.ExecuteReader("select max(seive_id) from seive_master", "query");
+            reader.Read();
             id = reader.GetString(0);
             seiveid = Convert.ToString((Convert.ToInt16(id)) + 1);
             return seiveid;

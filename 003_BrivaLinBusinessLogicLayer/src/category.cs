@@ -39,6 +39,7 @@ namespace BrivaLin.BusinessLogicLayer
         {
             string id;
             SqlDataReader reader = databasehandle.ExecuteReader("select max(category_id) from category_master", "query");
+            reader.Read();
             id = reader.GetString(0);
             categoryid = Convert.ToString((Convert.ToInt16(id)) + 1);
             return categoryid;

@@ -38,6 +38,7 @@ namespace BrivaLin.BusinessLogicLayer
         {
             string id;
             SqlDataReader reader = databasehandle.ExecuteReader("select max(country_id) from country_master", "query");
+            reader.Read();
             id = reader.GetString(0);
             countryid = Convert.ToString((Convert.ToInt16(id)) + 1);
             return countryid;

@@ -38,6 +38,7 @@ namespace BrivaLin.BusinessLogicLayer
         {
             string id;
             SqlDataReader reader = databasehandle.ExecuteReader("select max(currency_id) from currency_master", "query");
+            reader.Read();
             id = reader.GetString(0);
             currencyid = Convert.ToString((Convert.ToInt16(id)) + 1);
             return currencyid;

@@ -49,6 +49,7 @@ namespace BrivaLin.BusinessLogicLayer
         {
             string id;
             SqlDataReader reader = databasehandle.ExecuteReader("select max(origin_id) from origin_master", "query");
+            reader.Read();
             id = reader.GetString(0);
             originid = Convert.ToString((Convert.ToInt16(id)) + 1);
             return originid;

@@ -50,6 +50,7 @@ namespace BrivaLin.BusinessLogicLayer
         {
             string id;
             SqlDataReader reader = databasehandle.ExecuteReader("select max(purchaser_id) from purchaser_master", "query");
+            reader.Read();
             id = reader.GetString(0);
             purchaserid = Convert.ToString((Convert.ToInt16(id)) + 1);
             return purchaserid;

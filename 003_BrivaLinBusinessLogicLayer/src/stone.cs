@@ -28,6 +28,7 @@ namespace BrivaLin.BusinessLogicLayer
         {
             string id;
             SqlDataReader reader = databasehandle.ExecuteReader("select max(stonetype_id) from stonetype_master", "query");
+            reader.Read();
             id = reader.GetString(0);
             stoneid = Convert.ToString((Convert.ToInt16(id)) + 1);
             return stoneid;
@@ -44,7 +45,7 @@ namespace BrivaLin.BusinessLogicLayer
         public static void updatestone() 
         {
         string query;
-        query="update stone_master set stonetype_name='" + SqlText.Escape(stonename) + "',stonetype_code='" + SqlText.Escape(stonecode) + "' ";
+        query="update stonetype_master set stonetype_name='" + SqlText.Escape(stonename) + "',stonetype_code='" + SqlText.Escape(stonecode) + "' ";
         query=query + "where stonetype_id=" + Convert.ToInt16(stoneid);
         re = databasehandle.ExecuteNonQuery(query, "query");
      

@@ -28,6 +28,10 @@ namespace Cyrifen.DataLayer
 
         public void Create()
         {
+            // Any earlier reader on this connection is disposed first, because the connection
+            // cannot run a new command while one is open.
+            if (DBReader != null)
+                DBReader.Dispose();
             // The connection string is reassigned only while closed, since it cannot be changed on
             // an open connection.
             if (DBConnection.State == ConnectionState.Closed) 
@@ -69,17 +73,6 @@ namespace Cyrifen.DataLayer
                 DBCommand.CommandType = CommandType.StoredProcedure;
 
             DBCommand.CommandText = query;
-            try
-            {
-                // Any earlier reader on this connection is disposed first, because the connection
-                // cannot run a new command while one is open. It throws when no reader exists yet,
-                // which the empty catch absorbs.
-                CloseReader();
-            }
-            catch
-            {
-                //do nothing
-            }
             // The connection stays open after this returns; the caller must call CloseReader and
             // CloseConnection when done.
             DBReader=DBCommand.ExecuteReader();
@@ -121,8 +114,7 @@ namespace Cyrifen.DataLayer
 
             DBCommand.Connection = DBConnection;
 
-            // CommandType is left as set by the previous call, so a stored-procedure setting
-            // carries over here.
+            DBCommand.CommandType = CommandType.Text;
             DBCommand.CommandText = QueryToExecute;
             ObjectToReturn=DBCommand.ExecuteScalar();
 
@@ -136,8 +128,8 @@ namespace Cyrifen.DataLayer
             Create();
 
             DBAdapter = new SqlDataAdapter(query, DBConnection);
-            // Fill appends into the same DataSet kept across calls, so repeated calls accumulate
-            // tables in one returned object.
+            // Each call fills a new DataSet, so it returns only this query's rows.
+            DBDataset = new DataSet();
             DBAdapter.Fill(DBDataset);
 
             CloseConnection();
