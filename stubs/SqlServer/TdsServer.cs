@@ -240,7 +240,7 @@ namespace SqlServerStandIn
             {
                 foreach (var parameter in parameters)
                     if (Regex.IsMatch(sql, Regex.Escape(parameter.Key) + @"\b", RegexOptions.IgnoreCase))
-                        command.Parameters.Add(new SqliteParameter(parameter.Key, parameter.Value));
+                        command.Parameters.Add(new SqliteParameter(parameter.Key, parameter.Value ?? DBNull.Value));
                 using (SqliteDataReader reader = command.ExecuteReader())
                 {
                     string verb = Regex.Match(sql, @"^\s*(\w+)").Groups[1].Value.ToLowerInvariant();
