@@ -31,11 +31,17 @@ public class DataLayerTests
     {
         StandIn.Run("delete from country_master; insert into country_master values('1', 'Aland'); insert into country_master values('2', 'Bhutan')");
         StandIn.Run("create procedure CountryName @id varchar(10) as select country_name from country_master where country_id=@id");
+        StandIn.Run("create procedure CountryCount as select count(*) from country_master");
         dynamic handler = Activator.CreateInstance(type);
 
         SqlDataReader reader = handler.ExecuteReaderWithParameters("CountryName", "procedure", new Hashtable { { "id", "2" } });
         Assert.True(reader.Read());
         Assert.Equal("Bhutan", reader.GetString(0));
+        handler.CloseReader();
+        // A procedure without parameters gets none of the call before it.
+        reader = handler.ExecuteReader("CountryCount", "procedure");
+        Assert.True(reader.Read());
+        Assert.Equal(2, Convert.ToInt32(reader[0]));
         handler.CloseReader();
         // ExecuteScalar runs SQL text, whatever the call before it ran.
         Assert.Equal(2, Convert.ToInt32(handler.ExecuteScalar("select count(*) from country_master")));

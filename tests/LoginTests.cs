@@ -12,12 +12,14 @@ public class LoginTests
         dynamic login = System.Activator.CreateInstance(type);
         login.UserId = "asha";
         login.Passwd = "secret";
+        // A second login, as another request would make, keeps its own user id and password.
+        dynamic other = System.Activator.CreateInstance(type);
+        other.UserId = "omar";
+        other.Passwd = "pw";
         Assert.Equal("admin", login.checkuser());
         login.Passwd = "wrong";
         Assert.Equal("User Id and Password doed not match!", login.checkuser());
         // The mismatch leaves its reader; the next call on the same class still runs.
-        login.UserId = "omar";
-        login.Passwd = "pw";
-        Assert.Equal("Access permission is Denied ! Please Contact !!", login.checkuser());
+        Assert.Equal("Access permission is Denied ! Please Contact !!", other.checkuser());
     }
 }

@@ -14,7 +14,6 @@ public class UsersTests
             + "insert into tbl_groups values(1, '1" + new string('0', 47) + "');"
             + "insert into tbl_groups values(2, '01" + new string('0', 46) + "');"
             + "insert into tbl_groups values(3, '" + new string('0', 47) + "1')");
-        Users.CanViewPOI = Users.CanAddPOI = Users.CanMakeGlobalSettings = false;
 
         Users.MakeUserSettings(1);
         Assert.Equal("asha", Users.Username);
@@ -25,10 +24,13 @@ public class UsersTests
         Assert.True(Users.CanMakeGlobalSettings);
         Assert.False(Users.CanAddPOI);
 
-        // A second user on the same handler reads its own row, not the first user's.
+        // A second user on the same handler reads its own row and rights, not the first user's.
         Users.MakeUserSettings(2);
         Assert.Equal("ravi", Users.Username);
         Assert.False(Users.AccountDisable);
+        Assert.Null(Users.UserPhone);
         Assert.True(Users.CanAddPOI);
+        Assert.False(Users.CanViewPOI);
+        Assert.False(Users.CanMakeGlobalSettings);
     }
 }

@@ -14,9 +14,9 @@ namespace Cyrifen.BusinessLogicLayer
     public class LoginMe
     {
         
-        public static string userid;
-        public static string passwd;
-        public static string user_cat;
+        public string userid;
+        public string passwd;
+        public string user_cat;
 
         private static SqlHandler databasehandle = new SqlHandler();
 

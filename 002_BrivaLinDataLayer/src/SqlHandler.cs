@@ -82,6 +82,7 @@ namespace BrivaLin.DataLayer
 				DBCommand.CommandType=CommandType.StoredProcedure;
          
 			DBCommand.CommandText = query;  
+			DBCommand.Parameters.Clear();
 			// The connection stays open while the reader is in use, so the caller must call
 			// CloseReader and then CloseConnection when finished.
 			DBReader = DBCommand.ExecuteReader();    
@@ -121,6 +122,7 @@ namespace BrivaLin.DataLayer
 			DBCommand.CommandType=CommandType.Text;
         
 			DBCommand.CommandText = QueryToExecute;
+			DBCommand.Parameters.Clear();
 			ObjectToReturn = DBCommand.ExecuteScalar();
 			CloseConnection();
 

@@ -7,7 +7,7 @@ namespace BrivaLin.BusinessLogicLayer
    public class LoginMe
     {
         private static SqlHandler databasehandle = new SqlHandler();
-        public static string userid, passwd,user_cat;
+        public string userid, passwd,user_cat;
         public string UserId
         {
             get { return userid; }

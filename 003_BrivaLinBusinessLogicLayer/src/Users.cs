@@ -443,6 +443,9 @@ namespace BrivaLin.BusinessLogicLayer
             DataSet ds = DatabaseHandler.Fill("select *,convert(datetime,account_last_login,109) as dateToShow from tbl_users where user_id="+id);
             if (Convert.ToInt16(ds.Tables[0].Rows.Count) > 0)
             {
+                // The fields are static, so what this user leaves empty must not show the last user's.
+                Fullname = Firstname = Lastname = UserPhone = UserFax = UserEmail = LastLogin = null;
+                AccountDisableDate = new DateTime();
                 if (Convert.ToInt16(ds.Tables[0].Rows[0]["user_status"]) == 1)
                     AccountDisable = true;
                 else 
@@ -476,6 +479,18 @@ namespace BrivaLin.BusinessLogicLayer
 
         public static void SetPermissionsForThisUser(string UserGroups)
         {
+            // The flags are static, so the last user's grants are cleared before this user's are set.
+            canViewPOI = canAddPOI = canEditPOI = canBlockUnblockPOI = canDeletePOI = canViewCategories =
+                canEditCategories = canBlockUnblockCategories = canDeleteCategories = canViewSelections =
+                canAddSelections = canEditSelections = canBlockUnblockSelections = canDeleteSelections =
+                canViewGroups = canAddGroups = canEditGroups = canBlockUnblockGroups = canDeleteGroups =
+                canViewUsers = canAddUsers = canEditUsers = canBlockUnblockUsers = canDeleteUsers =
+                canViewLanguages = canAddLanguages = canEditLanguages = canBlockUnblockLanguages =
+                canDeleteLanguages = canViewPhotos = canAddPhotos = canEditPhotos = canBlockUnblockPhotos =
+                canDeletePhotos = canViewExports = canAddExports = canEditExports = canBlockUnblockExports =
+                canDeleteExports = canViewTemplates = canAddTemplates = canEditTemplates =
+                canBlockUnblockTemplates = canDeleteTemplates = canSendEmails = canGeneratePDFs =
+                canMakeGlobalSettings = false;
             List<string> groupIds = new List<string>();
             foreach (string group in (UserGroups ?? "").Split(','))
             {
@@ -483,6 +498,8 @@ namespace BrivaLin.BusinessLogicLayer
                 if (int.TryParse(group.Trim().Trim('\''), out groupId))
                     groupIds.Add(groupId.ToString());
             }
+            if (groupIds.Count == 0)
+                return;
             DataSet ds = DatabaseHandler.Fill("select group_permissions from tbl_groups where group_id IN (" + string.Join(",", groupIds) + ")");
             if (Convert.ToInt16(ds.Tables[0].Rows.Count) > 0)
             {

@@ -53,6 +53,7 @@ namespace Cyrifen.DataLayer
                 DBCommand.CommandType = CommandType.StoredProcedure;
 
             DBCommand.CommandText = query;
+            DBCommand.Parameters.Clear();
 
             ResultBit=DBCommand.ExecuteNonQuery();
 
@@ -73,6 +74,7 @@ namespace Cyrifen.DataLayer
                 DBCommand.CommandType = CommandType.StoredProcedure;
 
             DBCommand.CommandText = query;
+            DBCommand.Parameters.Clear();
             // The connection stays open after this returns; the caller must call CloseReader and
             // CloseConnection when done.
             DBReader=DBCommand.ExecuteReader();
@@ -116,6 +118,7 @@ namespace Cyrifen.DataLayer
 
             DBCommand.CommandType = CommandType.Text;
             DBCommand.CommandText = QueryToExecute;
+            DBCommand.Parameters.Clear();
             ObjectToReturn=DBCommand.ExecuteScalar();
 
             CloseConnection();

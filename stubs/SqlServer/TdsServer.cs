@@ -23,6 +23,7 @@ namespace SqlServerStandIn
         readonly TcpListener listener;
         readonly SqliteConnection db = new SqliteConnection("Data Source=:memory:");
         readonly Dictionary<string, string> procedures = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+        readonly Dictionary<string, string> declarations = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 
         public TdsServer(int port)
         {
@@ -172,6 +173,8 @@ namespace SqlServerStandIn
             var parameters = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
             for (int i = first; i < values.Count; i++)
             {
+                if (first == 0 && !Regex.IsMatch(declarations[name], Regex.Escape(values[i].Key) + @"\b", RegexOptions.IgnoreCase))
+                    throw new InvalidOperationException("Procedure or function '" + name + "' has too many arguments specified.");
                 if (parameters.ContainsKey(values[i].Key))
                     throw new InvalidOperationException("The variable name '" + values[i].Key + "' has already been declared. Variable names must be unique within a query batch or stored procedure.");
                 parameters.Add(values[i].Key, values[i].Value);
@@ -226,6 +229,7 @@ namespace SqlServerStandIn
             if (procedure.Success)
             {
                 procedures[procedure.Groups[1].Value] = procedure.Groups[3].Value;
+                declarations[procedure.Groups[1].Value] = procedure.Groups[2].Value;
                 response.Done(0, 0, 0);
                 return;
             }
