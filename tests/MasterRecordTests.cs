@@ -27,7 +27,7 @@ public class MasterRecordTests
         StandIn.Run("delete from " + table + "; insert into " + table + " (" + prefix + "_id, " + prefix + "_name) values('1', 'Seed')");
         if (x == "city")
         {
-            StandIn.Run("delete from country_master; insert into country_master values('5', 'Freedonia')");
+            StandIn.Run("delete from country_master; insert into country_master values('5', 'Freedonia'); insert into country_master values('6', 'Ruritania')");
             type.GetField("countryname").SetValue(null, "Freedonia");
         }
 
@@ -36,11 +36,17 @@ public class MasterRecordTests
         type.GetMethod("save" + x).Invoke(null, null);
         Assert.Equal("First", StandIn.Scalar(select + "'2'"));
         if (x == "city")
+        {
             Assert.Equal("5", StandIn.Scalar("select country_id from city_master where city_id='2'"));
+            // A city edited with another country is moved to it.
+            type.GetField("countryname").SetValue(null, "Ruritania");
+        }
 
         type.GetField(x + "name").SetValue(null, "Renamed");
         type.GetMethod("update" + x).Invoke(null, null);
         Assert.Equal("Renamed", StandIn.Scalar(select + "'2'"));
+        if (x == "city")
+            Assert.Equal("6", StandIn.Scalar("select country_id from city_master where city_id='2'"));
         Assert.Equal("Seed", StandIn.Scalar(select + "'1'"));
     }
 }

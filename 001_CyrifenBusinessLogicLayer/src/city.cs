@@ -86,8 +86,8 @@ namespace Cyrifen.BusinessLogicLayer
             country_id = Convert.ToInt16(dr.GetString(0));
 
 
-            command = "update city_master set city_name='" + (cityname ?? "").Replace("'", "''") + "' ";
-            command = command + "where city_id=" + Convert.ToInt16(cityid) + " and country_id=" + country_id;
+            command = "update city_master set city_name='" + (cityname ?? "").Replace("'", "''") + "',country_id=" + country_id + " ";
+            command = command + "where city_id=" + Convert.ToInt16(cityid);
             re = databasehandle.ExecuteNonQuery(command, "query");
 
         }

@@ -88,6 +88,8 @@ namespace Cyrifen.BusinessLogicLayer
 
 
              }
+             datahandle1.CloseReader();
+             datahandle1.CloseConnection();
 
 
         }

@@ -74,6 +74,8 @@ namespace BrivaLin.BusinessLogicLayer
                 GlobalDateFormat = Convert.ToInt16(dr["setting_date_format"]);
                 RecordsPerPage = Convert.ToInt16(dr["setting_page_limit"]);
             }
+            db.CloseReader();
+            db.CloseConnection();
         }
 
         public String ConvertDateToDisplayFormat(String date1)
