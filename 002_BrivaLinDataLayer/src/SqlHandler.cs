@@ -31,6 +31,8 @@ namespace BrivaLin.DataLayer
 			// a new command while one is open.
 			if (DBReader != null)
 				DBReader.Dispose();
+			// Parameters of an earlier call are cleared before a call adds its own.
+			DBCommand.Parameters.Clear();
 			// The connection string is set only while the connection is closed, because changing
 			// it on an open connection throws.
 			if (DBConnection.State==ConnectionState.Closed) 
@@ -53,7 +55,6 @@ namespace BrivaLin.DataLayer
 				DBCommand.CommandType=CommandType.StoredProcedure;
             
 			DBCommand.CommandText = query;  
-			DBCommand.Parameters.Clear();
 
 			foreach(DictionaryEntry ParameterLoop in HashtableForParameters)
 			{           
@@ -82,7 +83,6 @@ namespace BrivaLin.DataLayer
 				DBCommand.CommandType=CommandType.StoredProcedure;
          
 			DBCommand.CommandText = query;  
-			DBCommand.Parameters.Clear();
 			// The connection stays open while the reader is in use, so the caller must call
 			// CloseReader and then CloseConnection when finished.
 			DBReader = DBCommand.ExecuteReader();    
@@ -102,7 +102,6 @@ namespace BrivaLin.DataLayer
 				DBCommand.CommandType=CommandType.StoredProcedure;
 
 			DBCommand.CommandText = query;  
-			DBCommand.Parameters.Clear();
 
 			foreach(DictionaryEntry ParameterLoop in HashtableForParameters)
 			{           
@@ -122,7 +121,6 @@ namespace BrivaLin.DataLayer
 			DBCommand.CommandType=CommandType.Text;
         
 			DBCommand.CommandText = QueryToExecute;
-			DBCommand.Parameters.Clear();
 			ObjectToReturn = DBCommand.ExecuteScalar();
 			CloseConnection();
 

@@ -32,6 +32,9 @@ namespace Cyrifen.DataLayer
             // cannot run a new command while one is open.
             if (DBReader != null)
                 DBReader.Dispose();
+            // Parameters persist on the shared command between calls, so they are cleared here
+            // before a call adds its own.
+            DBCommand.Parameters.Clear();
             // The connection string is reassigned only while closed, since it cannot be changed on
             // an open connection.
             if (DBConnection.State == ConnectionState.Closed) 
@@ -53,7 +56,6 @@ namespace Cyrifen.DataLayer
                 DBCommand.CommandType = CommandType.StoredProcedure;
 
             DBCommand.CommandText = query;
-            DBCommand.Parameters.Clear();
 
             ResultBit=DBCommand.ExecuteNonQuery();
 
@@ -74,7 +76,6 @@ namespace Cyrifen.DataLayer
                 DBCommand.CommandType = CommandType.StoredProcedure;
 
             DBCommand.CommandText = query;
-            DBCommand.Parameters.Clear();
             // The connection stays open after this returns; the caller must call CloseReader and
             // CloseConnection when done.
             DBReader=DBCommand.ExecuteReader();
@@ -94,9 +95,6 @@ namespace Cyrifen.DataLayer
                 DBCommand.CommandType = CommandType.StoredProcedure;
 
             DBCommand.CommandText = query;
-            // Parameters persist on the shared command between calls, so they are cleared here
-            // before this call's set is added.
-            DBCommand.Parameters.Clear();
 
             foreach(DictionaryEntry de in HashtableForParameters)
             {
@@ -118,7 +116,6 @@ namespace Cyrifen.DataLayer
 
             DBCommand.CommandType = CommandType.Text;
             DBCommand.CommandText = QueryToExecute;
-            DBCommand.Parameters.Clear();
             ObjectToReturn=DBCommand.ExecuteScalar();
 
             CloseConnection();
