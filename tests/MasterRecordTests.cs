@@ -31,7 +31,10 @@ public class MasterRecordTests
             type.GetField("countryname").SetValue(null, "Freedonia");
         }
 
+        int open = StandIn.OpenConnections();
         Assert.Equal("2", type.GetMethod("get" + x + "id").Invoke(null, null));
+        // Reading the next id gives its connection back.
+        Assert.Equal(open, StandIn.OpenConnections());
         type.GetField(x + "name").SetValue(null, "First");
         type.GetMethod("save" + x).Invoke(null, null);
         Assert.Equal("First", StandIn.Scalar(select + "'2'"));

@@ -2,6 +2,7 @@ using System;
 using System.Configuration;
 using System.Data.SqlClient;
 using System.IO;
+using System.Linq;
 using SqlServerStandIn;
 using Xunit;
 
@@ -40,6 +41,15 @@ public class StandIn : IDisposable
             connection.Open();
             return new SqlCommand(sql, connection).ExecuteScalar();
         }
+    }
+
+    // Counts the connections that this process holds open to the stand-in, once idle pooled ones are closed.
+    public static int OpenConnections()
+    {
+        SqlConnection.ClearAllPools();
+        string port = ":" + int.Parse(new SqlConnectionStringBuilder(ConnectionString).DataSource.Split(',')[1]).ToString("X4");
+        return File.ReadLines("/proc/net/tcp").Select(line => line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+            .Count(fields => fields[2].EndsWith(port) && fields[3] == "01");
     }
 }
 

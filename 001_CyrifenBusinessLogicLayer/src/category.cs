@@ -55,6 +55,8 @@ namespace Cyrifen.BusinessLogicLayer
             SqlDataReader dr = databasehandle.ExecuteReader("select max(category_id) from category_master", "query");
             dr.Read();
             cm_count = dr.GetString(0);
+            databasehandle.CloseReader();
+            databasehandle.CloseConnection();
 
             categoryid = Convert.ToString(Convert.ToInt16(cm_count) + 1);
 

@@ -55,6 +55,8 @@ namespace Cyrifen.BusinessLogicLayer
             SqlDataReader dr = databasehandle.ExecuteReader("select max(city_id) from city_master", "query");
             dr.Read();
             cm_count = dr.GetString(0);
+            databasehandle.CloseReader();
+            databasehandle.CloseConnection();
 
             cityid = Convert.ToString(Convert.ToInt16(cm_count) + 1);
 

@@ -43,6 +43,8 @@ namespace Cyrifen.BusinessLogicLayer
             SqlDataReader dr = databasehandle.ExecuteReader("select max(country_id) from country_master", "query");
             dr.Read();
             cm_count = dr.GetString(0);
+            databasehandle.CloseReader();
+            databasehandle.CloseConnection();
 
             countryid = Convert.ToString(Convert.ToInt16(cm_count) + 1);
 

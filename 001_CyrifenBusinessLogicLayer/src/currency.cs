@@ -55,6 +55,8 @@ namespace Cyrifen.BusinessLogicLayer
             SqlDataReader dr = databasehandle.ExecuteReader("select max(currency_id) from currency_master", "query");
             dr.Read();
             cm_count = dr.GetString(0);
+            databasehandle.CloseReader();
+            databasehandle.CloseConnection();
 
             currencyid = Convert.ToString(Convert.ToInt16(cm_count) + 1);
 

@@ -55,6 +55,8 @@ namespace Cyrifen.BusinessLogicLayer
             SqlDataReader dr = databasehandle.ExecuteReader("select max(origin_id) from origin_master", "query");
             dr.Read();
             cm_count = dr.GetString(0);
+            databasehandle.CloseReader();
+            databasehandle.CloseConnection();
 
             originid = Convert.ToString(Convert.ToInt16(cm_count) + 1);
 

@@ -55,6 +55,8 @@ namespace Cyrifen.BusinessLogicLayer
             SqlDataReader dr = databasehandle.ExecuteReader("select max(purchaser_id) from purchaser_master", "query");
             dr.Read();
             cm_count = dr.GetString(0);
+            databasehandle.CloseReader();
+            databasehandle.CloseConnection();
 
             purchaserid = Convert.ToString(Convert.ToInt16(cm_count) + 1);
 

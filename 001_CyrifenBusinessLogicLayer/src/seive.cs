@@ -42,6 +42,8 @@ namespace Cyrifen.BusinessLogicLayer
             SqlDataReader dr = databasehandle.ExecuteReader("select max(seive_id) from seive_master", "query");
             dr.Read();
             cm_count = dr.GetString(0);
+            databasehandle.CloseReader();
+            databasehandle.CloseConnection();
 
             seiveid = Convert.ToString(Convert.ToInt16(cm_count) + 1);
 

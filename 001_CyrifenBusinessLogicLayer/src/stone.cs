@@ -44,6 +44,8 @@ namespace Cyrifen.BusinessLogicLayer
             SqlDataReader dr = databasehandle.ExecuteReader("select max(stonetype_id) from stonetype_master", "query");
             dr.Read();
             cm_count = dr.GetString(0);
+            databasehandle.CloseReader();
+            databasehandle.CloseConnection();
 
             stoneid = Convert.ToString(Convert.ToInt16(cm_count) + 1);
 

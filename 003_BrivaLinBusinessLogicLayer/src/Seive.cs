@@ -37,6 +37,8 @@ namespace BrivaLin.BusinessLogicLayer
             SqlDataReader reader = databasehandle.ExecuteReader("select max(seive_id) from seive_master", "query");
             reader.Read();
             id = reader.GetString(0);
+            databasehandle.CloseReader();
+            databasehandle.CloseConnection();
             seiveid = Convert.ToString((Convert.ToInt16(id)) + 1);
             return seiveid;
             

@@ -450,8 +450,8 @@ namespace BrivaLin.BusinessLogicLayer
                     AccountDisable = true;
                 else 
                     AccountDisable = false;
-                if (Convert.ToInt16(ds.Tables[0].Rows[0]["user_id"]) != 0)
-                    UserId = Convert.ToInt16(ds.Tables[0].Rows[0]["user_id"]);
+                if (Convert.ToInt32(ds.Tables[0].Rows[0]["user_id"]) != 0)
+                    UserId = Convert.ToInt32(ds.Tables[0].Rows[0]["user_id"]);
                 if (Convert.ToString(ds.Tables[0].Rows[0]["username"]) != "")
                     Username = Convert.ToString(ds.Tables[0].Rows[0]["username"]);
                 if (Convert.ToString(ds.Tables[0].Rows[0]["user_fullname"]) != "")

@@ -41,6 +41,8 @@ namespace BrivaLin.BusinessLogicLayer
             SqlDataReader reader = databasehandle.ExecuteReader("select max(category_id) from category_master", "query");
             reader.Read();
             id = reader.GetString(0);
+            databasehandle.CloseReader();
+            databasehandle.CloseConnection();
             categoryid = Convert.ToString((Convert.ToInt16(id)) + 1);
             return categoryid;
             

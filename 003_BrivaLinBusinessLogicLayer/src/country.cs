@@ -40,6 +40,8 @@ namespace BrivaLin.BusinessLogicLayer
             SqlDataReader reader = databasehandle.ExecuteReader("select max(country_id) from country_master", "query");
             reader.Read();
             id = reader.GetString(0);
+            databasehandle.CloseReader();
+            databasehandle.CloseConnection();
             countryid = Convert.ToString((Convert.ToInt16(id)) + 1);
             return countryid;
             

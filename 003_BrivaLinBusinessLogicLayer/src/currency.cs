@@ -40,6 +40,8 @@ namespace BrivaLin.BusinessLogicLayer
             SqlDataReader reader = databasehandle.ExecuteReader("select max(currency_id) from currency_master", "query");
             reader.Read();
             id = reader.GetString(0);
+            databasehandle.CloseReader();
+            databasehandle.CloseConnection();
             currencyid = Convert.ToString((Convert.ToInt16(id)) + 1);
             return currencyid;
             

@@ -51,6 +51,8 @@ namespace BrivaLin.BusinessLogicLayer
             SqlDataReader reader = databasehandle.ExecuteReader("select max(origin_id) from origin_master", "query");
             reader.Read();
             id = reader.GetString(0);
+            databasehandle.CloseReader();
+            databasehandle.CloseConnection();
             originid = Convert.ToString((Convert.ToInt16(id)) + 1);
             return originid;
 

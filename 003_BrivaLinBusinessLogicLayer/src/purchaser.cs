@@ -52,6 +52,8 @@ namespace BrivaLin.BusinessLogicLayer
             SqlDataReader reader = databasehandle.ExecuteReader("select max(purchaser_id) from purchaser_master", "query");
             reader.Read();
             id = reader.GetString(0);
+            databasehandle.CloseReader();
+            databasehandle.CloseConnection();
             purchaserid = Convert.ToString((Convert.ToInt16(id)) + 1);
             return purchaserid;
 

@@ -30,6 +30,8 @@ namespace BrivaLin.BusinessLogicLayer
             SqlDataReader reader = databasehandle.ExecuteReader("select max(stonetype_id) from stonetype_master", "query");
             reader.Read();
             id = reader.GetString(0);
+            databasehandle.CloseReader();
+            databasehandle.CloseConnection();
             stoneid = Convert.ToString((Convert.ToInt16(id)) + 1);
             return stoneid;
 
