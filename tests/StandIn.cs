@@ -13,11 +13,12 @@ using Xunit;
 public class StandIn : IDisposable
 {
     public static readonly string ConnectionString = ConfigurationManager.ConnectionStrings["cn"].ConnectionString;
+    static readonly int Port = int.Parse(new SqlConnectionStringBuilder(ConnectionString).DataSource.Split(',')[1]);
     readonly TdsServer server;
 
     public StandIn()
     {
-        server = new TdsServer(int.Parse(new SqlConnectionStringBuilder(ConnectionString).DataSource.Split(',')[1]));
+        server = new TdsServer(Port);
         server.RunScript(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "schema.sql")));
         server.Start();
     }
@@ -47,7 +48,7 @@ public class StandIn : IDisposable
     public static int OpenConnections()
     {
         SqlConnection.ClearAllPools();
-        string port = ":" + int.Parse(new SqlConnectionStringBuilder(ConnectionString).DataSource.Split(',')[1]).ToString("X4");
+        string port = ":" + Port.ToString("X4");
         return File.ReadLines("/proc/net/tcp").Select(line => line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
             .Count(fields => fields[2].EndsWith(port) && fields[3] == "01");
     }
