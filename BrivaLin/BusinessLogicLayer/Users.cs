@@ -441,7 +441,7 @@ namespace BrivaLin.BusinessLogicLayer
         public static void MakeUserSettings(int id)
         {
             DataSet ds = DatabaseHandler.Fill("select *,convert(datetime,account_last_login,109) as dateToShow from tbl_users where user_id="+id);
-            if (Convert.ToInt16(ds.Tables[0].Rows.Count) > 0)
+            if (ds.Tables[0].Rows.Count > 0)
             {
                 // The fields are static, so what this user leaves empty must not show the last user's.
                 Fullname = Firstname = Lastname = UserPhone = UserFax = UserEmail = LastLogin = null;
@@ -501,9 +501,9 @@ namespace BrivaLin.BusinessLogicLayer
             if (groupIds.Count == 0)
                 return;
             DataSet ds = DatabaseHandler.Fill("select group_permissions from tbl_groups where group_id IN (" + string.Join(",", groupIds) + ")");
-            if (Convert.ToInt16(ds.Tables[0].Rows.Count) > 0)
+            if (ds.Tables[0].Rows.Count > 0)
             {
-                for (int i = 0; i < Convert.ToInt16(ds.Tables[0].Rows.Count); i++)
+                for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
                 {
                     if (Convert.ToString(ds.Tables[0].Rows[i]["group_permissions"]) != "")
                     {
