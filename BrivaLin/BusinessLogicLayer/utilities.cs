@@ -80,7 +80,6 @@ namespace BrivaLin.BusinessLogicLayer
 
         public String ConvertDateToDisplayFormat(String date1)
         {
-            String date = date1;
             String year = date1.Substring(0, 4);
             String month = date1.Substring(4, 2);
             String day = date1.Substring(6, 2);
@@ -98,7 +97,6 @@ namespace BrivaLin.BusinessLogicLayer
 
         public String ConvertOnlyDateToDisplayFormat(String date1)
         {
-            String date = date1;
             String year = date1.Substring(0, 4);
             String month = date1.Substring(4, 2);
             String day = date1.Substring(6, 2);

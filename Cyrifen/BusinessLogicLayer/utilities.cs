@@ -98,7 +98,6 @@ namespace Cyrifen.BusinessLogicLayer
         //Date Format 2 - DD/MM/YYYY (British Type)
         public string ConvertDateToDisplayFormat(string date1)
         {
-            string ds1 = date1;
             string yy = date1.Substring(0, 4);
             string mm = date1.Substring(4, 2);
             string dd = date1.Substring(6, 2);
@@ -115,7 +114,6 @@ namespace Cyrifen.BusinessLogicLayer
         //Date Format 2 - DD/MM/YYYY (British Type)
         public string ConvertOnlyDateToDisplayFormat(string date1)
         {
-            string ds1 = date1;
             string yy = date1.Substring(0, 4);
             string mm = date1.Substring(4, 2);
             string dd = date1.Substring(6, 2);
