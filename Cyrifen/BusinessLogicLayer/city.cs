@@ -51,14 +51,14 @@ namespace Cyrifen.BusinessLogicLayer
        
         public static string getcityid()
         {
-            string cm_count;
+            string id;
             SqlDataReader dr = databasehandle.ExecuteReader("select max(city_id) from city_master", "query");
             dr.Read();
-            cm_count = dr.GetString(0);
+            id = dr.GetString(0);
             databasehandle.CloseReader();
             databasehandle.CloseConnection();
 
-            cityid = Convert.ToString(Convert.ToInt16(cm_count) + 1);
+            cityid = Convert.ToString(Convert.ToInt16(id) + 1);
 
             return cityid;
         }

@@ -39,14 +39,14 @@ namespace Cyrifen.BusinessLogicLayer
        
         public static string getcountryid()
         {
-            string cm_count;
+            string id;
             SqlDataReader dr = databasehandle.ExecuteReader("select max(country_id) from country_master", "query");
             dr.Read();
-            cm_count = dr.GetString(0);
+            id = dr.GetString(0);
             databasehandle.CloseReader();
             databasehandle.CloseConnection();
 
-            countryid = Convert.ToString(Convert.ToInt16(cm_count) + 1);
+            countryid = Convert.ToString(Convert.ToInt16(id) + 1);
 
             return countryid;
         }

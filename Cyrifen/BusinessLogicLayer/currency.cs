@@ -51,14 +51,14 @@ namespace Cyrifen.BusinessLogicLayer
        
         public static string getcurrencyid()
         {
-            string cm_count;
+            string id;
             SqlDataReader dr = databasehandle.ExecuteReader("select max(currency_id) from currency_master", "query");
             dr.Read();
-            cm_count = dr.GetString(0);
+            id = dr.GetString(0);
             databasehandle.CloseReader();
             databasehandle.CloseConnection();
 
-            currencyid = Convert.ToString(Convert.ToInt16(cm_count) + 1);
+            currencyid = Convert.ToString(Convert.ToInt16(id) + 1);
 
             return currencyid;
         }

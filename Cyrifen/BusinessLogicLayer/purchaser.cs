@@ -51,14 +51,14 @@ namespace Cyrifen.BusinessLogicLayer
        
         public static string getpurchaserid()
         {
-            string cm_count;
+            string id;
             SqlDataReader dr = databasehandle.ExecuteReader("select max(purchaser_id) from purchaser_master", "query");
             dr.Read();
-            cm_count = dr.GetString(0);
+            id = dr.GetString(0);
             databasehandle.CloseReader();
             databasehandle.CloseConnection();
 
-            purchaserid = Convert.ToString(Convert.ToInt16(cm_count) + 1);
+            purchaserid = Convert.ToString(Convert.ToInt16(id) + 1);
 
             return purchaserid;
         }

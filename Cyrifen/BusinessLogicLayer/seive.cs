@@ -38,14 +38,14 @@ namespace Cyrifen.BusinessLogicLayer
        
         public static string getseiveid()
         {
-            string cm_count;
+            string id;
             SqlDataReader dr = databasehandle.ExecuteReader("select max(seive_id) from seive_master", "query");
             dr.Read();
-            cm_count = dr.GetString(0);
+            id = dr.GetString(0);
             databasehandle.CloseReader();
             databasehandle.CloseConnection();
 
-            seiveid = Convert.ToString(Convert.ToInt16(cm_count) + 1);
+            seiveid = Convert.ToString(Convert.ToInt16(id) + 1);
 
             return seiveid;
         }

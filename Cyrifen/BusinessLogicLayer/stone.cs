@@ -40,14 +40,14 @@ namespace Cyrifen.BusinessLogicLayer
        
         public static string getstoneid()
         {
-            string cm_count;
+            string id;
             SqlDataReader dr = databasehandle.ExecuteReader("select max(stonetype_id) from stonetype_master", "query");
             dr.Read();
-            cm_count = dr.GetString(0);
+            id = dr.GetString(0);
             databasehandle.CloseReader();
             databasehandle.CloseConnection();
 
-            stoneid = Convert.ToString(Convert.ToInt16(cm_count) + 1);
+            stoneid = Convert.ToString(Convert.ToInt16(id) + 1);
 
             return stoneid;
         }
