@@ -20,7 +20,7 @@ namespace BrivaLin.DataLayer
 		SqlDataReader DBReader;
 		DataSet DBDataset = new DataSet();
 
-		int ResultBit;
+		int RowsAffected;
 		object ObjectToReturn;
 
 		utilities util = new utilities();
@@ -63,11 +63,11 @@ namespace BrivaLin.DataLayer
 				DBCommand.Parameters.Add("@" + ParameterLoop.Key, ParameterLoop.Value);
 			}
 
-			ResultBit = DBCommand.ExecuteNonQuery();
+			RowsAffected = DBCommand.ExecuteNonQuery();
 
 			CloseConnection();
 
-			return ResultBit;
+			return RowsAffected;
 			
 		}
 		

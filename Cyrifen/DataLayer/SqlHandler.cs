@@ -20,7 +20,7 @@ namespace Cyrifen.DataLayer
         utilities util = new utilities();
 
         SqlDataReader DBReader;
-        int ResultBit;
+        int RowsAffected;
         object ObjectToReturn;
 
         
@@ -57,11 +57,11 @@ namespace Cyrifen.DataLayer
 
             DBCommand.CommandText = query;
 
-            ResultBit=DBCommand.ExecuteNonQuery();
+            RowsAffected=DBCommand.ExecuteNonQuery();
 
             CloseConnection();
 
-            return ResultBit;
+            return RowsAffected;
         }
 
         public SqlDataReader ExecuteReader(String query, String TypeOfCommand)
